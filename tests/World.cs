@@ -1,0 +1,126 @@
+using System;
+using System.Reflection;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using UnityEngine.UI;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+/// <summary>
+/// Each test starts from an empty world and builds the objects a scene would hold, the way the
+/// scripts expect them.
+/// </summary>
+public abstract class World
+{
+    protected const float Tick = 1f / 60;
+
+    protected World()
+    {
+        FrameLoop.Reset();
+        PlayerPrefs.DeleteAll();
+        foreach (Type type in typeof(LoadMenu).Assembly.GetTypes())
+            foreach (FieldInfo field in type.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic))
+                if (!field.IsLiteral && !field.IsInitOnly)
+                    field.SetValue(null, field.FieldType.IsValueType ? Activator.CreateInstance(field.FieldType) : null);
+    }
+
+    protected static void Frame() => FrameLoop.RunFrame(Tick);
+
+    protected static void Run(float seconds)
+    {
+        for (float t = 0; t < seconds - Tick / 2; t += Tick)
+            Frame();
+    }
+
+    /// <summary>Makes the scene active, as its load would, before its objects are built.</summary>
+    protected static void Load(string scene)
+    {
+        SceneManager.LoadScene(scene);
+        Frame();
+    }
+
+    protected static GameObject Obj(string name, string tag = "Untagged", float x = 0, float y = 0)
+    {
+        GameObject go = new GameObject(name) { tag = tag };
+        go.transform.position = new Vector3(x, y, 0);
+        return go;
+    }
+
+    protected static T Add<T>(GameObject go) where T : Component, new() => go.AddComponent<T>();
+
+    protected static AudioSource[] Sources(GameObject go, int count)
+    {
+        AudioSource[] sources = new AudioSource[count];
+        for (int i = 0; i < count; i++)
+            sources[i] = Add<AudioSource>(go);
+        return sources;
+    }
+
+    /// <summary>An inactive canvas, as the pause, death and next canvases start.</summary>
+    protected static GameObject Hidden(string name)
+    {
+        GameObject go = Obj(name);
+        go.SetActive(false);
+        return go;
+    }
+
+    /// <summary>A mark prefab (X, V, VDone, plusTen) with the Animator its clones fade with.</summary>
+    protected static GameObject Mark(string name)
+    {
+        GameObject go = Obj(name);
+        Add<Animator>(go);
+        return go;
+    }
+
+    /// <summary>The player tagged Player: Animator, Rigidbody, the horizontal and vertical boxes and
+    /// the given number of AudioSources, then the manager with its canvases and X mark.</summary>
+    protected static T Player<T>(int sources, float x = 0) where T : MonoBehaviour, new()
+    {
+        GameObject go = Obj("Player", "Player", x);
+        Add<Animator>(go);
+        Add<Rigidbody>(go);
+        Add<BoxCollider>(go);
+        Add<BoxCollider>(go);
+        Sources(go, sources);
+        T manager = Add<T>(go);
+        Set(manager, "pauseMenu", Hidden("PauseMenu"));
+        Set(manager, "mySecondCanvas", Hidden("DeathCanvas"));
+        Set(manager, "nextCanvas", Hidden("NextCanvas"));
+        Set(manager, "X", Mark("X"));
+        Set(manager, "speedXKey", 4f);
+        return manager;
+    }
+
+    protected static void Set(object target, string field, object value)
+    {
+        target.GetType().GetField(field)?.SetValue(target, value);
+    }
+
+    protected static T Get<T>(object target, string field)
+    {
+        return (T)target.GetType().GetField(field).GetValue(target);
+    }
+
+    /// <summary>A text with an Animator, the way the HUD figures are built.</summary>
+    protected static T Hud<T>(string name) where T : MonoBehaviour, new()
+    {
+        GameObject go = Obj(name);
+        Add<Text>(go);
+        Add<Animator>(go);
+        return Add<T>(go);
+    }
+
+    protected static void Enter(Component target, GameObject other) => target.gameObject.SendMessage("OnTriggerEnter", other.GetComponent<Collider>() ?? other.AddComponent<BoxCollider>());
+
+    protected static void Collide(Component target, GameObject other) => target.gameObject.SendMessage("OnCollisionEnter", new Collision(other));
+
+    protected static void Press(KeyCode key)
+    {
+        Input.PressKey(key);
+        Frame();
+        Input.ReleaseKey(key);
+    }
+
+    protected static bool Shown(Component manager, string canvas) => Get<GameObject>(manager, canvas).activeSelf;
+}
