@@ -319,9 +319,7 @@ public class PlayerManagerForSnare : MonoBehaviour {
             }
         }
 
-        // && binds tighter than ||, so the state check applies only to "coin (1)", and "coin"
-        // always counts.
-        if(other.gameObject.name == "coin" || other.gameObject.name == "coin (1)" && state != 1)
+        if((other.gameObject.name == "coin" || other.gameObject.name == "coin (1)") && state != 1)
         {
             // The bonus grows with remaining lives, for example 3 lives gives 300 points.
             ScoreManager.AddPoints(LivesManager.lives*100);

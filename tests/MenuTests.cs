@@ -104,7 +104,7 @@ public class MenuTests : World
         GameObject go = Obj(type.Name);
         Add<Image>(go);
         Button button = Add<Button>(go);
-        script = (MonoBehaviour)typeof(GameObject).GetMethod("AddComponent").MakeGenericMethod(type).Invoke(go, null);
+        script = Add(go, type);
         Set(script, "locked", off);
         Set(script, "unlocked", on);
         return button;
@@ -193,7 +193,7 @@ public class MenuTests : World
     [InlineData(typeof(MoveToL4), "L4Parts", 3)]
     public void TierButtonsLoadTheirFirstScene(Type type, string scene, int lives)
     {
-        object button = typeof(GameObject).GetMethod("AddComponent").MakeGenericMethod(type).Invoke(Obj("Start"), null);
+        object button = Add(Obj("Start"), type);
         type.GetMethod("OnClick").Invoke(button, null);
         Frame();
         Assert.Equal(scene, SceneManager.GetActiveScene().name);

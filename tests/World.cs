@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using System.Reflection;
 using UnityEngine;
 using UnityEngine.SceneManagement;
@@ -49,6 +50,8 @@ public abstract class World
 
     protected static T Add<T>(GameObject go) where T : Component, new() => go.AddComponent<T>();
 
+    protected static MonoBehaviour Add(GameObject go, Type script) => (MonoBehaviour)typeof(GameObject).GetMethod("AddComponent").MakeGenericMethod(script).Invoke(go, null);
+
     protected static AudioSource[] Sources(GameObject go, int count)
     {
         AudioSource[] sources = new AudioSource[count];
@@ -75,7 +78,9 @@ public abstract class World
 
     /// <summary>The player tagged Player: Animator, Rigidbody, the horizontal and vertical boxes and
     /// the given number of AudioSources, then the manager with its canvases and X mark.</summary>
-    protected static T Player<T>(int sources, float x = 0) where T : MonoBehaviour, new()
+    protected static T Player<T>(int sources, float x = 0) where T : MonoBehaviour, new() => (T)Player(typeof(T), sources, x);
+
+    protected static MonoBehaviour Player(Type script, int sources, float x = 0)
     {
         GameObject go = Obj("Player", "Player", x);
         Add<Animator>(go);
@@ -83,7 +88,7 @@ public abstract class World
         Add<BoxCollider>(go);
         Add<BoxCollider>(go);
         Sources(go, sources);
-        T manager = Add<T>(go);
+        MonoBehaviour manager = Add(go, script);
         Set(manager, "pauseMenu", Hidden("PauseMenu"));
         Set(manager, "mySecondCanvas", Hidden("DeathCanvas"));
         Set(manager, "nextCanvas", Hidden("NextCanvas"));
@@ -91,6 +96,34 @@ public abstract class World
         Set(manager, "speedXKey", 4f);
         return manager;
     }
+
+    /// <summary>A hit trigger under the player, with its player and its marks.</summary>
+    protected static T Trigger<T>(Component player) where T : MonoBehaviour, new() => (T)Trigger(typeof(T), player);
+
+    protected static MonoBehaviour Trigger(Type script, Component player)
+    {
+        GameObject go = Obj(script.Name);
+        go.transform.SetParent(player.transform);
+        MonoBehaviour trigger = Add(go, script);
+        Set(trigger, "myPlayer", player.gameObject);
+        foreach (string mark in new[] { "V", "VDone", "VDoneOpenHH", "plusTen" })
+            Set(trigger, mark, Mark(mark));
+        return trigger;
+    }
+
+    /// <summary>The HUD: ScoreManager with its bar, CompletedScore and LivesManager.</summary>
+    protected static Slider Hud(float notes)
+    {
+        Slider bar = Add<Slider>(Obj("CompleteBar"));
+        ScoreManager score = Hud<ScoreManager>("Score");
+        score.completeBar = bar;
+        score.numOfBD = notes;
+        Hud<CompletedScore>("CompletedScore");
+        Hud<LivesManager>("Lives");
+        return bar;
+    }
+
+    protected static int Count(string name) => GameObject.FindGameObjectsWithTag("Untagged").Count(go => go.name == name);
 
     protected static void Set(object target, string field, object value)
     {
