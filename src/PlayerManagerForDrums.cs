@@ -63,13 +63,14 @@ public class PlayerManagerForDrums : MonoBehaviour {
         BoxCollider[] colliders = GetComponents<BoxCollider>();
         hori = colliders[0];
         vert = colliders[1];
-        // Four AudioSources are expected, in order: hurt, drums, bass, score tick. Drums and Bass
-        // are static, so other scripts reach the current level's tracks through this class.
+        // Five AudioSources are expected, in order: hurt, drums, bass, score tick, cheer. Drums and
+        // Bass are static, so other scripts reach the current level's tracks through this class.
         AudioSource[] allAC = GetComponents<AudioSource>();
         die = allAC[0];
         Drums = allAC[1];
         Bass = allAC[2];
         soundScore = allAC[3];
+        cheer = allAC[4];
         soundScore.volume = 0.3f;
     }
 
@@ -207,8 +208,6 @@ public class PlayerManagerForDrums : MonoBehaviour {
             Debug.Log(sceneIndex);
             string myString = sceneIndex.ToString();
             PlayerPrefs.SetInt(myString, 1);
-            // cheer is never assigned in Start, so it must be set some other way before a coin is
-            // hit.
             cheer.Play();
 
         }

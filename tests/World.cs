@@ -125,6 +125,20 @@ public abstract class World
 
     protected static int Count(string name) => GameObject.FindGameObjectsWithTag("Untagged").Count(go => go.name == name);
 
+    /// <summary>The PlayKick, PlayHH and PlaySnare sources and the five spheres, as a penta scene
+    /// holds them.</summary>
+    protected static AudioSource[] Instruments()
+    {
+        Type[] scripts = { typeof(PlayKick), typeof(PlayHH), typeof(PlaySnare), typeof(Sphere), typeof(Sphere1), typeof(Sphere2), typeof(Sphere3), typeof(Sphere4) };
+        return scripts.Select(script =>
+        {
+            GameObject go = Obj(script.Name);
+            AudioSource source = Add<AudioSource>(go);
+            Add(go, script);
+            return source;
+        }).ToArray();
+    }
+
     protected static void Set(object target, string field, object value)
     {
         target.GetType().GetField(field)?.SetValue(target, value);
