@@ -64,6 +64,8 @@ public class PlayerManager : MonoBehaviour
         anim = GetComponent<Animator>();
         rb = GetComponent<Rigidbody>();
         audioPlayK = GameObject.Find("PlayKick").GetComponent<AudioSource>();
+        HHPlayback = GameObject.Find("PlayHH").GetComponent<AudioSource>();
+        SnarePlayback = GameObject.Find("PlaySnare").GetComponent<AudioSource>();
         
         state = 0;
         BoxCollider[] colliders = GetComponents<BoxCollider>();
@@ -180,8 +182,6 @@ public class PlayerManager : MonoBehaviour
             speed = 0;
             anim.SetInteger("State", 1);
             die.Play();
-            // These two sources are never assigned in Start, so this line depends on them being
-            // set.
             HHPlayback.Stop(); SnarePlayback.Stop(); audioPlayK.Stop();
             mySecondCanvas.SetActive(true);
             

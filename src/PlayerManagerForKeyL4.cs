@@ -197,9 +197,7 @@ public class PlayerManagerForKeyL4 : MonoBehaviour
             anim.SetTrigger("HurtTrigger");
             die.Play();
         }
-        // && binds tighter than ||, so the state check only applies to "coin (1)"; "coin" wins
-        // even in state 1.
-        if(other.gameObject.name=="coin"||other.gameObject.name=="coin (1)"&&state!=1)
+        if((other.gameObject.name=="coin"||other.gameObject.name=="coin (1)")&&state!=1)
         {
             CompletedScore.AddPoints(100);
             anim.SetInteger("State",7);

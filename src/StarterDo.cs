@@ -33,7 +33,7 @@ public class StarterDo : MonoBehaviour
        
         // A volume of 0.85 marks the trigger as used, so points are added once; a parent at full
         // volume 1 never triggers.
-        if (key.volume != 1 && other.gameObject.tag == "Player")
+        if (key.volume != 1 && key.volume != 0.85f && other.gameObject.tag == "Player")
         {
             // Must differ from 1, which is what the check above treats as already active.
             key.volume = 0.85f;
