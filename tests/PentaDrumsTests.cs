@@ -263,8 +263,8 @@ public class PentaDrumsTests : World
         Hud(10);
         Hud<LivesManagerBass>("BassLives");
         Frame();
-        AudioSource[] player_ = player.GetComponents<AudioSource>();
-        var sources = new[] { ("kick", kit[0]), ("hh", kit[1]), ("snare", kit[2]), ("drums", player_[1]), ("bass", player_[2]) }
+        AudioSource[] tracks = player.GetComponents<AudioSource>();
+        var sources = new[] { ("kick", kit[0]), ("hh", kit[1]), ("snare", kit[2]), ("drums", tracks[1]), ("bass", tracks[2]) }
             .Concat(kit.Skip(3).Select(s => ("spheres", s))).ToArray();
         foreach (var (_, source) in sources)
             source.Play();

@@ -87,8 +87,6 @@ namespace UnityEngine
         public bool activeSelf => active;
         public bool activeInHierarchy => active && (transform.parent == null || transform.parent.gameObject.activeInHierarchy);
 
-        internal IEnumerable<Component> Components => components;
-
         internal bool Kept => keptOnLoad || (transform.parent != null && transform.parent.gameObject.Kept);
 
         public void SetActive(bool value)
