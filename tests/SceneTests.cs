@@ -406,6 +406,8 @@ public class SceneTests : World
         Sources(crash, 2);
         Add<Crash>(crash);
         GameObject other = Obj("Other");
+        GameObject button = Obj("Button");
+        button.transform.SetParent(other.transform);
         Frame();
 
         hh.SendMessage("DestroyHH", null);
@@ -416,7 +418,7 @@ public class SceneTests : World
 
         SceneManager.LoadScene("L1Bass");
         Frame();
-        Assert.True(canvas != null && text != null && crash != null && other == null);
+        Assert.True(canvas != null && text != null && crash != null && other == null && button == null);
         Assert.Equal(5, SceneManager.GetActiveScene().buildIndex);
     }
 }
