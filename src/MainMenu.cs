@@ -23,7 +23,7 @@ public class MainMenu : MonoBehaviour
         SnareTriggerForSingles.BDcounter = 0;
         KickTriggerForSingles.BDcounter = 0;
         HiHatTriggerForSingles.BDcounter = 0;
-        PlaySnare.playLoopAtCompletion = false;
+        PlayLoopAtCompletion.playLoopAtCompletion = false;
         MoveToBassSceneL1.bass = false;
         MoveToKeySceneL1.key = false;
         ZoomTrigger.zoom = false;

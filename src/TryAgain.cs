@@ -26,7 +26,7 @@ public class TryAgain : MonoBehaviour
         SnareTriggerForSingles.BDcounter = 0;//rests the snare counter to 0 go the next lvl can work.
         KickTriggerForSingles.BDcounter = 0;//rests the kick counter to 0 go the next lvl can work.
         HiHatTriggerForSingles.BDcounter = 0;//rests the hi-hat counter to 0 go the next lvl can work.
-        PlaySnare.playLoopAtCompletion = false;
+        PlayLoopAtCompletion.playLoopAtCompletion = false;
         LivesManager.lives = 3;
         LivesManagerBass.lives = 1;
         // LoadScene takes effect later in the frame, so the two assignments below still run.

@@ -139,16 +139,18 @@ public class MenuTests : World
         Assert.Same(off, button.image.sprite);
         Assert.False(PlayerManagerForKick.dead || PlayerManagerFast.dead || PlayerManagerForKey.dead);
 
-        script.GetType().GetMethod("OnClick").Invoke(script, null);
-        Frame();
-        Assert.Equal(scene, SceneManager.GetActiveScene().name);
-
         // The previous scene's win saves its build index + 1, which is this scene's index.
+        Load(scene);
         PlayerPrefs.SetInt(SceneManager.GetActiveScene().buildIndex.ToString(), 1);
+        Load("MainMenu");
         button = LevelButton(type, out script);
         Frame();
         Assert.True(button.interactable);
         Assert.Same(on, button.image.sprite);
+
+        script.GetType().GetMethod("OnClick").Invoke(script, null);
+        Frame();
+        Assert.Equal(scene, SceneManager.GetActiveScene().name);
     }
 
     [Fact]
@@ -223,7 +225,7 @@ public class MenuTests : World
         CompletedScore.Acumm = 50;
         PlayerManagerForDrums.dead = PlayerManagerForBass.dead = true;
         KickTriggerForSingles.BDcounter = HiHatTriggerForSingles.BDcounter = SnareTriggerForSingles.BDcounter = 4;
-        PlaySnare.playLoopAtCompletion = MoveToBassSceneL1.bass = MoveToKeySceneL1.key = ZoomTrigger.zoom = true;
+        PlayLoopAtCompletion.playLoopAtCompletion = MoveToBassSceneL1.bass = MoveToKeySceneL1.key = ZoomTrigger.zoom = true;
     }
 
     static void AssertRunCleared()
@@ -231,7 +233,7 @@ public class MenuTests : World
         Assert.False(AdPlacementBanner.fail || PlayerManagerForDrums.dead || PlayerManagerForBass.dead);
         Assert.Equal((0f, 0), (ScoreManager.result, CompletedScore.Acumm));
         Assert.Equal(0, KickTriggerForSingles.BDcounter + HiHatTriggerForSingles.BDcounter + SnareTriggerForSingles.BDcounter);
-        Assert.False(PlaySnare.playLoopAtCompletion || MoveToBassSceneL1.bass || MoveToKeySceneL1.key || ZoomTrigger.zoom);
+        Assert.False(PlayLoopAtCompletion.playLoopAtCompletion || MoveToBassSceneL1.bass || MoveToKeySceneL1.key || ZoomTrigger.zoom);
         Assert.Equal("MainMenu", SceneManager.GetActiveScene().name);
     }
 
@@ -289,7 +291,7 @@ public class MenuTests : World
         Assert.Equal((3, 1), (LivesManager.lives, LivesManagerBass.lives));
         Assert.Equal((0, 0), (CompletedScore.Acumm, PlayerPrefs.GetInt("Acumm")));
         Assert.Equal(0, KickTriggerForSingles.BDcounter + HiHatTriggerForSingles.BDcounter + SnareTriggerForSingles.BDcounter);
-        Assert.False(AdPlacementBanner.fail || PlayerManagerForBass.dead || PlaySnare.playLoopAtCompletion);
+        Assert.False(AdPlacementBanner.fail || PlayerManagerForBass.dead || PlayLoopAtCompletion.playLoopAtCompletion);
     }
 
     [Fact]
@@ -306,7 +308,7 @@ public class MenuTests : World
         Assert.Equal("L3Bass", SceneManager.GetActiveScene().name);
         Assert.Equal((0, 1), (LivesManager.lives, LivesManagerBass.lives));
         Assert.Equal(50, CompletedScore.Acumm);
-        Assert.True(PlaySnare.playLoopAtCompletion);
+        Assert.True(PlayLoopAtCompletion.playLoopAtCompletion);
         Assert.False(AdPlacementBanner.fail || PlayerManagerForBass.dead);
     }
 }
