@@ -253,7 +253,7 @@ public class PentaDrumsTests : World
     [InlineData(typeof(PlayerManagerForSnare), 4, typeof(Resume), "hh", "hh")]
     [InlineData(typeof(PlayerManagerForBass), 4, typeof(ResumeBass), "snare", "snare")]
     [InlineData(typeof(PlayerManagerForKey), 4, typeof(ResumeKey), "drums bass spheres", "drums bass spheres")]
-    [InlineData(typeof(PlayerManagerForKeyL4), 4, typeof(Resume), "drums bass spheres", "")]
+    [InlineData(typeof(PlayerManagerForKeyL4), 4, typeof(ResumeKey), "drums bass spheres", "drums bass spheres")]
     [InlineData(typeof(PlayerManagerForDrums), 5, typeof(ResumeDrums), "kick hh snare drums bass", "kick hh snare")]
     public void EscapePausesTheGameAndItsResumeButtonUnpausesItsSources(Type manager, int sourceCount, Type resume, string paused, string resumed)
     {
