@@ -22,9 +22,7 @@ public class menuCanvas : MonoBehaviour
         }
         else if (PlayerPrefs.GetInt("menuSoundOn") == 1)
         {
-            // Play restarts the clip from the beginning, so calling it every frame while the
-            // setting is 1 keeps the track at its start.
-            menuTrack.Play();
+            if (!menuTrack.isPlaying) menuTrack.Play();
         }
     }
 }
