@@ -247,17 +247,17 @@ public class PentaDrumsTests : World
     }
 
     [Theory]
-    [InlineData(typeof(PlayerManagerFast), 5, typeof(ResumePenta), "kick hh snare drums bass spheres", "kick hh snare drums bass spheres")]
-    [InlineData(typeof(PlayerManagerForKick), 4, typeof(Resume), "", "")]
-    [InlineData(typeof(PlayerManagerForHH), 4, typeof(Resume), "hh", "hh")]
-    [InlineData(typeof(PlayerManagerForSnare), 4, typeof(Resume), "hh", "hh")]
-    [InlineData(typeof(PlayerManagerForBass), 4, typeof(ResumeBass), "snare", "snare")]
-    [InlineData(typeof(PlayerManagerForKey), 4, typeof(ResumeKey), "drums bass spheres", "drums bass spheres")]
-    [InlineData(typeof(PlayerManagerForKeyL4), 4, typeof(ResumeKey), "drums bass spheres", "drums bass spheres")]
-    [InlineData(typeof(PlayerManagerForDrums), 5, typeof(ResumeDrums), "kick hh snare drums bass", "kick hh snare")]
-    public void EscapePausesTheGameAndItsResumeButtonUnpausesItsSources(Type manager, int sourceCount, Type resume, string paused, string resumed)
+    [InlineData("L1Penta", typeof(PlayerManagerFast), 5, typeof(ResumePenta), "kick hh snare drums bass spheres", "kick hh snare drums bass spheres")]
+    [InlineData("L1Kick", typeof(PlayerManagerForKick), 4, typeof(Resume), "", "")]
+    [InlineData("L1HH", typeof(PlayerManagerForHH), 4, typeof(Resume), "hh", "hh")]
+    [InlineData("L1Snare", typeof(PlayerManagerForSnare), 4, typeof(Resume), "hh", "hh")]
+    [InlineData("L1Bass", typeof(PlayerManagerForBass), 4, typeof(ResumeBass), "snare", "snare")]
+    [InlineData("L1KeyNew", typeof(PlayerManagerForKey), 4, typeof(ResumeKey), "drums bass spheres", "drums bass spheres")]
+    [InlineData("L4Key", typeof(PlayerManagerForKeyL4), 4, typeof(ResumeKey), "drums bass spheres", "drums bass spheres")]
+    [InlineData("L3Drums", typeof(PlayerManagerForDrums), 5, typeof(ResumeDrums), "kick hh snare drums bass", "kick hh snare")]
+    public void EscapePausesTheGameAndItsResumeButtonUnpausesItsSources(string scene, Type manager, int sourceCount, Type resume, string paused, string resumed)
     {
-        Load("L1Kick");
+        Load(scene);
         MonoBehaviour player = Player(manager, sourceCount);
         AudioSource[] kit = Instruments();
         Hud(10);
