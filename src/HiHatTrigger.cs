@@ -1,3 +1,4 @@
+using System.Collections;
 using UnityEngine;
 
 /// <summary>
@@ -80,9 +81,8 @@ public class HiHatTrigger : MonoBehaviour
                 // Destroying the note at once stops it from triggering again while the delayed
                 // call waits.
                 Destroy(selectedHH);
-                // timeGap is a shared field, so a second hit before this fires changes the score
-                // used for the first.
-                Invoke("PlayHHFunction", timeGap);
+                // Each hit keeps its own gap and mark position for its delayed call.
+                StartCoroutine(PlayAfter(PlayHHFunction, timeGap, vPos));
             }
         }
 
@@ -116,7 +116,7 @@ public class HiHatTrigger : MonoBehaviour
 
 
                 Destroy(selectedHH);
-                Invoke("PlayOpenHH", timeGap);
+                StartCoroutine(PlayAfter(PlayOpenHH, timeGap, vPos));
             }
         }
 
@@ -175,4 +175,14 @@ public class HiHatTrigger : MonoBehaviour
         Debug.Log(Time.time);
     }
 
+    /// <summary>
+    /// Waits out one hit's delay, then scores it with the gap and mark position it had on entry.
+    /// </summary>
+    IEnumerator PlayAfter(System.Action play, float gap, Vector3 position)
+    {
+        yield return new WaitForSeconds(gap);
+        timeGap = gap;
+        vPos = position;
+        play();
+    }
 }

@@ -1,3 +1,4 @@
+using System.Collections;
 using UnityEngine;
 
 /// <summary>
@@ -74,8 +75,8 @@ public class HiHatTriggerDrums : MonoBehaviour
                 // Destroying the note at once stops it from triggering again while the delayed
                 // call waits.
                 Destroy(selectedHH);
-                // timeGap is a shared field, so overlapping hits score with the latest value.
-                Invoke("PlayHHFunction", timeGap);
+                // Each hit keeps its own gap and mark position for its delayed call.
+                StartCoroutine(PlayAfter(PlayHHFunction, timeGap, vPos));
             }
         }
 
@@ -109,7 +110,7 @@ public class HiHatTriggerDrums : MonoBehaviour
 
 
                 Destroy(selectedHH);
-                Invoke("PlayOpenHH", timeGap);
+                StartCoroutine(PlayAfter(PlayOpenHH, timeGap, vPos));
             }
         }
 
@@ -165,4 +166,14 @@ public class HiHatTriggerDrums : MonoBehaviour
         Debug.Log(Time.time);
     }
 
+    /// <summary>
+    /// Waits out one hit's delay, then scores it with the gap and mark position it had on entry.
+    /// </summary>
+    IEnumerator PlayAfter(System.Action play, float gap, Vector3 position)
+    {
+        yield return new WaitForSeconds(gap);
+        timeGap = gap;
+        vPos = position;
+        play();
+    }
 }

@@ -1,3 +1,4 @@
+using System.Collections;
 using UnityEngine;
 
 /// <summary>
@@ -89,7 +90,7 @@ public class HiHatTriggerForSingles : MonoBehaviour
                 // this object and marks it too.
                 Destroy(selectedHH);
 
-                Invoke("PlayHHFunction", timeGap);
+                StartCoroutine(PlayAfter(PlayHHFunction, timeGap, vPos));
 
 
 
@@ -145,7 +146,7 @@ public class HiHatTriggerForSingles : MonoBehaviour
 
 
                 Destroy(selectedHH);
-                Invoke("PlayOpenHH", timeGap);
+                StartCoroutine(PlayAfter(PlayOpenHH, timeGap, vPos));
             }
 
             BDcounter++;
@@ -218,4 +219,14 @@ public class HiHatTriggerForSingles : MonoBehaviour
 
     }
 
+    /// <summary>
+    /// Waits out one hit's delay, then scores it with the gap and mark position it had on entry.
+    /// </summary>
+    IEnumerator PlayAfter(System.Action play, float gap, Vector3 position)
+    {
+        yield return new WaitForSeconds(gap);
+        timeGap = gap;
+        vPos = position;
+        play();
+    }
 }

@@ -1,3 +1,4 @@
+using System.Collections;
 using UnityEngine;
 
 /// <summary>
@@ -86,9 +87,8 @@ public class KickTrigger : MonoBehaviour
                 // Destroying the drum at once stops it from triggering again while PlayKick waits.
                 Destroy(selectedBD);
 
-                // timeGap is a shared field, so a second hit before this fires changes the score
-                // used for the first.
-                Invoke("PlayKick", timeGap);
+                // Each hit keeps its own gap and mark position for its delayed call.
+                StartCoroutine(PlayAfter(PlayKick, timeGap, vPos));
 
 
 
@@ -141,4 +141,14 @@ public class KickTrigger : MonoBehaviour
 
     }
 
+    /// <summary>
+    /// Waits out one hit's delay, then scores it with the gap and mark position it had on entry.
+    /// </summary>
+    IEnumerator PlayAfter(System.Action play, float gap, Vector3 position)
+    {
+        yield return new WaitForSeconds(gap);
+        timeGap = gap;
+        vPos = position;
+        play();
+    }
 }

@@ -1,3 +1,4 @@
+using System.Collections;
 using UnityEngine;
 
 /// <summary>
@@ -76,7 +77,7 @@ public class KickTriggerForSingles : MonoBehaviour
                 // this drum and marks it too.
                 Destroy(selectedBD);
 
-                Invoke("PlayKick", timeGap);
+                StartCoroutine(PlayAfter(PlayKick, timeGap, vPos));
             }
 
             // Counts one per group hit, not per object.
@@ -135,4 +136,14 @@ public class KickTriggerForSingles : MonoBehaviour
 
     }
 
+    /// <summary>
+    /// Waits out one hit's delay, then scores it with the gap and mark position it had on entry.
+    /// </summary>
+    IEnumerator PlayAfter(System.Action play, float gap, Vector3 position)
+    {
+        yield return new WaitForSeconds(gap);
+        timeGap = gap;
+        vPos = position;
+        play();
+    }
 }

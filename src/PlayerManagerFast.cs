@@ -16,6 +16,7 @@ public class PlayerManagerFast : MonoBehaviour
     Vector3 xPos;
     public GameObject X;
     private GameObject tempBD;
+    private Queue<GameObject> pendingBDs = new Queue<GameObject>();
     public static bool fail;
     private Animator anim;
     private Animator camAnim;
@@ -79,6 +80,7 @@ public class PlayerManagerFast : MonoBehaviour
         triggerOff = false;
         PlayLoopAtCompletion.playLoopAtCompletion = false;
         fail = false;
+        dead = false;
         win = false;
         kickAndHH = false;
         punchAndHH = false;
@@ -267,6 +269,7 @@ public class PlayerManagerFast : MonoBehaviour
         if (other.gameObject.tag == "BassDrum" || other.gameObject.tag == "BD1" || other.gameObject.tag == "BD2" || other.gameObject.tag == "BD3" || other.gameObject.tag == "BD4" || other.gameObject.tag == "BD5" || other.gameObject.tag == "BD6" || other.gameObject.tag == "Snare" || other.gameObject.tag == "HiHat" || other.gameObject.tag == "OpenHH")
         {
             tempBD = other.gameObject;
+            pendingBDs.Enqueue(tempBD);
             Debug.Log(transform.position.x);
             Debug.Log(tempBD.transform.position.x);
             // The miss check is delayed 0.02 seconds so a hit registered in the same moment can
@@ -315,8 +318,7 @@ public class PlayerManagerFast : MonoBehaviour
         {
             triggerOffPunch = true;
             anim.SetTrigger("Punch&HH");
-            // Sets kick, not punch, so a punch is reported through the same static flag as a kick.
-            kick = true;
+            punch = true;
             Invoke("ResetTriggerOffPunch", 0.28f);
         }
     }
@@ -412,6 +414,7 @@ public class PlayerManagerFast : MonoBehaviour
 
     void FailEx()
     {
+        tempBD = pendingBDs.Dequeue();
         // The drum counts as missed only if it still exists and neither kick trigger flagged a
         // success meanwhile.
         if (tempBD != null && KickTriggerForSingles.vSuc == false && KickTrigger.vSuc == false)

@@ -13,6 +13,7 @@ public class PlayerManagerForBass : MonoBehaviour {
   private Vector3 xPos;
   public GameObject X;
   private GameObject tempBD;
+  private Queue<GameObject> pendingBDs = new Queue<GameObject>();
   public static bool fail;
   private Animator anim, camAnim;
   private Rigidbody rb;
@@ -171,10 +172,9 @@ public class PlayerManagerForBass : MonoBehaviour {
   //WHEN THE PLAYER COLLIDES WITH THE DRONE/WALL
   //---------------------------------------------------------------------------
   void OnCollisionEnter(Collision other) {
-    // Here the player loses a life and points from LivesManager and ScoreManager. Death in Update,
-    // however, is checked on LivesManagerBass.lives.
+    // Here the player loses the bass life, which Update checks for death, and points.
     if (other.gameObject.tag == "SP" && state != 1) {
-      LivesManager.LoseLives (1);
+      LivesManagerBass.LoseLives (1);
       ScoreManager.LosePoints (50);
       anim.SetTrigger("HurtTrigger");
         die.Play();
@@ -195,6 +195,7 @@ public class PlayerManagerForBass : MonoBehaviour {
         //METHOD TO MARK THE CORRECT AND INCORRECT BEATS, EXPLAINED BELOW
         if (other.gameObject.tag == "BD1" || other.gameObject.tag == "BD2" || other.gameObject.tag == "BD3" || other.gameObject.tag == "BD4" || other.gameObject.tag == "BD5" || other.gameObject.tag == "BD6" || other.gameObject.tag == "Snare" || other.gameObject.tag == "HiHat" || other.gameObject.tag == "OpenHH") {
             tempBD = other.gameObject;
+            pendingBDs.Enqueue(tempBD);
             Debug.Log(transform.position.x);
             Debug.Log(tempBD.transform.position.x);
             Invoke("FailEx",0.02f);
@@ -341,6 +342,7 @@ public class PlayerManagerForBass : MonoBehaviour {
     //FUNCTION TO SPAWN X CANCELLED BEAT
     //----------------------------------
     void FailEx() {
+        tempBD = pendingBDs.Dequeue();
         // A beat counts as missed only if it still exists and neither kick trigger marked a
         // success. A beat already destroyed by a hit arrives here as null.
         if(tempBD!=null && !KickTriggerForSingles.vSuc && !KickTrigger.vSuc) {
@@ -365,7 +367,7 @@ public class PlayerManagerForBass : MonoBehaviour {
             // few frames.
             fail = true;
             Invoke("ResetFail", 0.15f);
-            LivesManager.LoseLives(1);
+            LivesManagerBass.LoseLives(1);
             die.Play();
             Hurt();
         }

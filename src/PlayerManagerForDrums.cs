@@ -13,6 +13,7 @@ public class PlayerManagerForDrums : MonoBehaviour {
     private Vector3 xPos;
     public GameObject X;
     private GameObject tempBD;
+    private Queue<GameObject> pendingBDs = new Queue<GameObject>();
     public static bool fail;
     private Animator anim, camAnim;
     private Rigidbody rb;
@@ -49,6 +50,7 @@ public class PlayerManagerForDrums : MonoBehaviour {
         // cleared here so a new run does not start straight into the win animation.
         PlayLoopAtCompletion.playLoopAtCompletion = false;
         fail = false;
+        dead = false;
         win = false;
         kickAndHH = false;
         punchAndHH = false;
@@ -219,6 +221,7 @@ public class PlayerManagerForDrums : MonoBehaviour {
         //METHOD TO MARK THE CORRECT AND INCORRECT BEATS, EXPLAINED BELOW
         if (other.gameObject.tag == "BassDrum"|| other.gameObject.tag == "BD1" || other.gameObject.tag == "BD2" || other.gameObject.tag == "BD3" || other.gameObject.tag == "BD4" || other.gameObject.tag == "BD5" || other.gameObject.tag == "BD6" || other.gameObject.tag == "Snare" || other.gameObject.tag == "HiHat" || other.gameObject.tag == "OpenHH") {
             tempBD = other.gameObject;
+            pendingBDs.Enqueue(tempBD);
             Debug.Log(transform.position.x);
             Debug.Log(tempBD.transform.position.x);
             Invoke("FailEx",0.02f);
@@ -267,8 +270,7 @@ public class PlayerManagerForDrums : MonoBehaviour {
         if(!triggerOffPunch) {
           triggerOffPunch = true;
           anim.SetTrigger ("Punch&HH");
-          // This punch sets the kick flag, not punch, and kick is cleared only by StopKick.
-          kick = true;
+          punch = true;
           Invoke("ResetTriggerOffPunch", 0.33f);
         }
     }
@@ -367,6 +369,7 @@ public class PlayerManagerForDrums : MonoBehaviour {
     //FUNCTION TO SPAWN X CANCELLED BEAT
     //----------------------------------
     void FailEx() {
+        tempBD = pendingBDs.Dequeue();
         // A miss is only registered when the beat still exists and neither kick trigger recorded a
         // success within the 0.02 s delay.
         if ( tempBD != null && !KickTriggerForSingles.vSuc && !KickTrigger.vSuc) {

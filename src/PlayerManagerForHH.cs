@@ -1,5 +1,6 @@
 using UnityEngine;
 using System.Collections;
+using System.Collections.Generic;
 using UnityEngine.UI;
 using UnityEngine.SceneManagement;
 using UnityEngine.Advertisements;
@@ -19,6 +20,7 @@ public class PlayerManagerForHH : MonoBehaviour {
 	Vector3 xPos;
 	public GameObject X;
 	GameObject tempBD;
+	Queue<GameObject> pendingBDs = new Queue<GameObject>();
 
 	public static bool  fail;
 	Animator anim;
@@ -242,6 +244,7 @@ public class PlayerManagerForHH : MonoBehaviour {
 	void OnTriggerEnter(Collider other) {
 		if (other.gameObject.tag == "HH1" || other.gameObject.tag == "HH2" || other.gameObject.tag == "HH3" || other.gameObject.tag == "HH4" || other.gameObject.tag == "HH5" || other.gameObject.tag == "HH6" || other.gameObject.tag == "Snare" || other.gameObject.tag == "HiHat" || other.gameObject.tag == "OpenHH" || other.gameObject.tag == "OpenHH1" || other.gameObject.tag == "OpenHH2" ) {
 			tempBD = other.gameObject;
+			pendingBDs.Enqueue(tempBD);
 			Debug.Log (transform.position.x);
 			Debug.Log (tempBD.transform.position.x);
 			// The miss is judged 0.02 s later so a hit registered in the meantime (vSuc) can
@@ -344,8 +347,8 @@ public class PlayerManagerForHH : MonoBehaviour {
 	}
 
 	void FailEx() {
-		// tempBD holds only the latest note, so a second note entering within 0.02 s replaces the
-		// first and only one is judged.
+		tempBD = pendingBDs.Dequeue();
+		// Each call judges the note whose entry queued it.
 		if (tempBD != null && !KickTriggerForSingles.vSuc && !KickTrigger.vSuc) {
 			xPos = tempBD.transform.position;
 			xPos.z = 0;

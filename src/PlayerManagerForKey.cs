@@ -1,5 +1,6 @@
 using UnityEngine;
 using System.Collections;
+using System.Collections.Generic;
 using UnityEngine.UI;
 using UnityEngine.SceneManagement;
 using UnityEngine.Advertisements;
@@ -17,6 +18,7 @@ public class PlayerManagerForKey : MonoBehaviour {
 	Vector3 xPos;
 	public GameObject X;
 	GameObject tempBD;
+	Queue<GameObject> pendingBDs = new Queue<GameObject>();
 
 	public static bool  fail;
 	Animator anim;
@@ -210,6 +212,7 @@ public class PlayerManagerForKey : MonoBehaviour {
 		// s.
 		if (other.gameObject.tag == "BD1" || other.gameObject.tag == "BD2" || other.gameObject.tag == "BD3" || other.gameObject.tag == "BD4" || other.gameObject.tag == "BD5" || other.gameObject.tag == "BD6" || other.gameObject.tag == "Snare" || other.gameObject.tag == "HiHat" || other.gameObject.tag == "OpenHH") {
 			tempBD = other.gameObject;
+			pendingBDs.Enqueue(tempBD);
 			Debug.Log (transform.position.x);
 			Debug.Log (tempBD.transform.position.x);
 			Invoke ("FailEx", 0.02f);
@@ -221,9 +224,7 @@ public class PlayerManagerForKey : MonoBehaviour {
 			Debug.Log(fallPosX);
 		}
 		if (other.gameObject.tag == "Wall") {
-			// Walls and misses take lives from LivesManager, while death is checked against
-			// LivesManagerBass.
-			LivesManager.LoseLives (1);
+			LivesManagerBass.LoseLives (1);
 			die.Play ();
 		}
 		if (other.gameObject.tag == "Awake") {
@@ -311,8 +312,8 @@ public class PlayerManagerForKey : MonoBehaviour {
 	}
 
 	void FailEx() {
-		// Only the most recent note is judged; a note replaced within 0.02 s is never counted as
-		// missed.
+		tempBD = pendingBDs.Dequeue();
+		// Each call judges the note whose entry queued it.
 		if (tempBD != null && !KickTriggerForSingles.vSuc && !KickTrigger.vSuc) {
 			xPos = tempBD.transform.position;
 			xPos.z = 0;
@@ -329,7 +330,7 @@ public class PlayerManagerForKey : MonoBehaviour {
 			Destroy (tempBD);
 			fail = true;
 			Invoke ("ResetFail", 0.15f);
-			LivesManager.LoseLives (1);
+			LivesManagerBass.LoseLives (1);
 			die.Play ();
 			Hurt ();
 		}
@@ -350,6 +351,7 @@ public class PlayerManagerForKey : MonoBehaviour {
 		string myString = unlockLevel.ToString ();
 		PlayerPrefs.SetInt (myString, 1);
 		if (!exit) {
+			exit = true;
 			yield return new WaitForSeconds (0.5f);
 			i = 0;
 			while (i < PlayerPrefs.GetInt("Acumm")) {
@@ -360,7 +362,6 @@ public class PlayerManagerForKey : MonoBehaviour {
 				soundScore.Play ();
 				i++;
 			}
-			exit = true;
 		}
 
 	}

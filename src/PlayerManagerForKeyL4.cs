@@ -17,6 +17,7 @@ public class PlayerManagerForKeyL4 : MonoBehaviour
     private Vector3 xPos;
     public GameObject X;
     private GameObject tempBD;
+    private Queue<GameObject> pendingBDs=new Queue<GameObject>();
     public static bool fail;
     private Animator anim;
     private Animator camAnim;
@@ -216,9 +217,8 @@ public class PlayerManagerForKeyL4 : MonoBehaviour
         // within 0.02 s (see FailEx).
         if(other.gameObject.tag=="BD1"||other.gameObject.tag=="BD2"||other.gameObject.tag=="BD3"||other.gameObject.tag=="BD4"||other.gameObject.tag=="BD5"||other.gameObject.tag=="BD6"||other.gameObject.tag=="Snare"||other.gameObject.tag=="HiHat"||other.gameObject.tag=="OpenHH")
         {
-            // Only the latest beat is kept, so two beats within 0.02 s are judged by the second
-            // one.
             tempBD=other.gameObject;
+            pendingBDs.Enqueue(tempBD);
             Debug.Log(transform.position.x);
             Debug.Log(tempBD.transform.position.x);  
             Invoke("FailEx",.02f);
@@ -337,6 +337,7 @@ public class PlayerManagerForKeyL4 : MonoBehaviour
     }
     void FailEx()
     {
+        tempBD=pendingBDs.Dequeue();
         // vSuc from either kick trigger means the beat was hit in time, so no life is lost.
         if(tempBD!=null&&!KickTriggerForSingles.vSuc&&!KickTrigger.vSuc)
         {
@@ -384,6 +385,7 @@ public class PlayerManagerForKeyL4 : MonoBehaviour
         PlayerPrefs.SetInt(myString,1);
         if(!exit)
         {
+            exit=true;
             yield return new WaitForSeconds(.5f);
             // Acumm is read on each pass, so points added during the count-up extend it. Example:
             // Acumm 40 gives 40 points over about 1.2 s.
@@ -396,7 +398,6 @@ public class PlayerManagerForKeyL4 : MonoBehaviour
                 soundScore.Play();
 
             }
-            exit=true;
         }
     }
 }

@@ -18,6 +18,7 @@ public class PlayerManagerForKick : MonoBehaviour
     private Vector3 xPos;
     public GameObject X;
     private GameObject tempBD;
+    private Queue<GameObject> pendingBDs=new Queue<GameObject>();
     public static bool fail;
     private Animator anim;
     private Animator camAnim;
@@ -165,6 +166,7 @@ public class PlayerManagerForKick : MonoBehaviour
         if(other.gameObject.tag=="BD1"||other.gameObject.tag=="BD2"||other.gameObject.tag=="BD3"||other.gameObject.tag=="BD4"||other.gameObject.tag=="BD5"||other.gameObject.tag=="BD6"||other.gameObject.tag=="Snare"||other.gameObject.tag=="HiHat"||other.gameObject.tag=="OpenHH")
         {
             tempBD=other.gameObject;
+            pendingBDs.Enqueue(tempBD);
             Debug.Log(transform.position.x);
             Debug.Log(tempBD.transform.position.x);
             Invoke("FailEx",.02f);
@@ -254,6 +256,7 @@ public class PlayerManagerForKick : MonoBehaviour
     /// </summary>
     void FailEx()
     {
+        tempBD=pendingBDs.Dequeue();
         if(tempBD!=null&&!KickTriggerForSingles.vSuc&&!KickTrigger.vSuc)
         {
             xPos=tempBD.transform.position;

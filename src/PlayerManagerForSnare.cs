@@ -17,6 +17,7 @@ public class PlayerManagerForSnare : MonoBehaviour {
     Vector3 xPos;
     public GameObject X;
     GameObject tempBD;
+    Queue<GameObject> pendingBDs = new Queue<GameObject>();
     public static bool fail;
 
     //Normal movement
@@ -339,6 +340,7 @@ public class PlayerManagerForSnare : MonoBehaviour {
         if (other.gameObject.tag == "BD1" || other.gameObject.tag == "BD2" || other.gameObject.tag == "BD3" || other.gameObject.tag == "BD4" || other.gameObject.tag == "BD5" || other.gameObject.tag == "BD6" || other.gameObject.tag == "BD7" || other.gameObject.tag == "Snare" || other.gameObject.tag == "HiHat" || other.gameObject.tag == "OpenHH")
         {
             tempBD = other.gameObject;
+            pendingBDs.Enqueue(tempBD);
             Debug.Log(transform.position.x);
             Debug.Log(tempBD.transform.position.x);
 
@@ -485,6 +487,7 @@ public class PlayerManagerForSnare : MonoBehaviour {
 
     private void FailEx()
     {
+        tempBD = pendingBDs.Dequeue();
         // Skips the miss if a hit trigger already set vSuc or already destroyed the note.
         if (tempBD != null && !KickTriggerForSingles.vSuc && !KickTrigger.vSuc)
         {

@@ -1,3 +1,4 @@
+using System.Collections;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -50,7 +51,7 @@ public class SnareTrigger : MonoBehaviour {
                 // The note is destroyed before the delayed sound, so its position is copied into
                 // vPos first.
                 Destroy(BD);
-                Invoke("PlaySnare", timeGap);
+                StartCoroutine(PlayAfter(PlaySnare, timeGap, vPos));
 
             }
 
@@ -80,5 +81,16 @@ public class SnareTrigger : MonoBehaviour {
         }
 
         snare.Play();
+    }
+
+    /// <summary>
+    /// Waits out one hit's delay, then scores it with the gap and mark position it had on entry.
+    /// </summary>
+    IEnumerator PlayAfter(System.Action play, float gap, Vector3 position)
+    {
+        yield return new WaitForSeconds(gap);
+        timeGap = gap;
+        vPos = position;
+        play();
     }
 }

@@ -1,3 +1,4 @@
+using System.Collections;
 using UnityEngine;
 
 public class SnareTriggerForSingles : MonoBehaviour {
@@ -59,7 +60,7 @@ public class SnareTriggerForSingles : MonoBehaviour {
                 vPos.y += 2.3f;
                 
                 Destroy(hitBD);
-                Invoke("PlaySnare", timeGap);
+                StartCoroutine(PlayAfter(PlaySnare, timeGap, vPos));
 
             }
             // Counts a note on every entry, even a failed one, which drives the progress bar
@@ -104,5 +105,16 @@ public class SnareTriggerForSingles : MonoBehaviour {
         }
 
         
+    }
+
+    /// <summary>
+    /// Waits out one hit's delay, then scores it with the gap and mark position it had on entry.
+    /// </summary>
+    IEnumerator PlayAfter(System.Action play, float gap, Vector3 position)
+    {
+        yield return new WaitForSeconds(gap);
+        timeGap = gap;
+        vPos = position;
+        play();
     }
 }

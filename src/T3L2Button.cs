@@ -42,7 +42,7 @@ public class T3L2Button : MonoBehaviour
             GetComponent<Image>().sprite = locked;
             // Unlike the other locked buttons, this one changes rotation instead of scale.
             btn.image.rectTransform.sizeDelta = new Vector2(160, 30);
-            gameObject.transform.rotation = new Quaternion(0, 0, 0, 0);
+            gameObject.transform.rotation = Quaternion.identity;
         }
     }
 

@@ -33,7 +33,7 @@ public class T4L2Button : MonoBehaviour
             // Only the locked state resizes and resets rotation, so the unlocked look keeps
             // whatever the scene set.
             btn.image.rectTransform.sizeDelta= new Vector2(160,30);
-            btn.transform.rotation=new Quaternion(0,0,0,0);
+            btn.transform.rotation=Quaternion.identity;
 
         }
 

@@ -164,7 +164,7 @@ public class MenuTests : World
 
         Assert.Equal(new Vector2(160, 30), t1l2.image.rectTransform.sizeDelta);
         Assert.Equal(new Vector3(0.38f, 1.94f, 0.38f), t1l2.transform.localScale);
-        Assert.Equal(new Quaternion(0, 0, 0, 0), t3l2.transform.rotation);
+        Assert.Equal(Quaternion.identity, t3l2.transform.rotation);
         Assert.Equal(new Vector3(1, 1, 1), t3l2.transform.localScale);
         Assert.Equal(new Vector3(0.6f, 3.4f, 0.6f), t3l3.transform.localScale);
     }

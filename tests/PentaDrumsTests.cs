@@ -97,7 +97,7 @@ public class PentaDrumsTests : World
         Press(KeyCode.DownArrow);
         Press(KeyCode.RightArrow);
         Assert.True(anim.GetBool("Kick&HH") && anim.GetBool("Punch&HH"));
-        Assert.True(PlayerManagerFast.kick);
+        Assert.True(PlayerManagerFast.punch && !PlayerManagerFast.kick);
     }
 
     [Fact]
@@ -205,6 +205,8 @@ public class PentaDrumsTests : World
         Frame();
         Assert.True(hiHat.GetComponent<AudioSource>().isPlaying);
         Assert.Equal((15, 0), (ScoreManager.score, CompletedScore.Acumm));
+        Press(KeyCode.RightArrow);
+        Assert.True(PlayerManagerForDrums.punch && !PlayerManagerForDrums.kick);
 
         Enter(playback, Obj("BassDrum_Skin2"));
         Enter(playback, Obj("BassDrum_Skin2 (6)"));
@@ -255,8 +257,12 @@ public class PentaDrumsTests : World
     [InlineData("L1KeyNew", typeof(PlayerManagerForKey), 4, typeof(ResumeKey), "drums bass spheres", "drums bass spheres")]
     [InlineData("L4Key", typeof(PlayerManagerForKeyL4), 4, typeof(ResumeKey), "drums bass spheres", "drums bass spheres")]
     [InlineData("L3Drums", typeof(PlayerManagerForDrums), 5, typeof(ResumeDrums), "kick hh snare drums bass", "kick hh snare")]
-    public void EscapePausesTheGameAndItsResumeButtonUnpausesItsSources(string scene, Type manager, int sourceCount, Type resume, string paused, string resumed)
+    public void EscapePausesTheGameEvenAfterAnEarlierDeathAndItsResumeButtonUnpausesItsSources(string scene, Type manager, int sourceCount, Type resume, string paused, string resumed)
     {
+        Started(scene, manager, sourceCount);
+        LivesManager.lives = LivesManagerBass.lives = 0;
+        Frame();
+        Assert.True((bool)manager.GetField("dead").GetValue(null));
         Load(scene);
         MonoBehaviour player = Player(manager, sourceCount);
         AudioSource[] kit = Instruments();
@@ -283,6 +289,27 @@ public class PentaDrumsTests : World
         Assert.Equal(1, Time.timeScale);
         foreach (var (name, source) in sources)
             Assert.Equal(!paused.Contains(name) || resumed.Contains(name), source.isPlaying);
+    }
+
+    [Theory]
+    [InlineData("L1Penta", typeof(PlayerManagerFast), 5)]
+    [InlineData("L1Kick", typeof(PlayerManagerForKick), 4)]
+    [InlineData("L1HH", typeof(PlayerManagerForHH), 4)]
+    [InlineData("L1Snare", typeof(PlayerManagerForSnare), 4)]
+    [InlineData("L1Bass", typeof(PlayerManagerForBass), 4)]
+    [InlineData("L1KeyNew", typeof(PlayerManagerForKey), 4)]
+    [InlineData("L4Key", typeof(PlayerManagerForKeyL4), 4)]
+    [InlineData("L3Drums", typeof(PlayerManagerForDrums), 5)]
+    public void TwoNotesReachingThePlayerInOneMomentAreEachMissed(string scene, Type manager, int sourceCount)
+    {
+        MonoBehaviour player = Started(scene, manager, sourceCount);
+        GameObject first = Obj("Note", "Snare");
+        GameObject second = Obj("Note", "HiHat");
+        Enter(player, first);
+        Enter(player, second);
+        Run(0.1f);
+        Assert.True(first == null && second == null);
+        Assert.Equal(2, Count("X(Clone)"));
     }
 
     [Fact]

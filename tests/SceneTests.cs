@@ -1,3 +1,4 @@
+using System;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
@@ -172,16 +173,26 @@ public class SceneTests : World
         Assert.Equal(10, CompletedScore.Acumm);
     }
 
-    [Fact]
-    public void ASwordHurtsAndTheLastKeyLifeEndsTheRun()
+    [Theory]
+    [InlineData("L1KeyNew", typeof(PlayerManagerForKey), "Sword", -50)]
+    [InlineData("L1KeyNew", typeof(PlayerManagerForKey), "Wall", 0)]
+    [InlineData("L1KeyNew", typeof(PlayerManagerForKey), "Snare", 0)]
+    [InlineData("L1Bass", typeof(PlayerManagerForBass), "SP", -50)]
+    [InlineData("L1Bass", typeof(PlayerManagerForBass), "Snare", 0)]
+    public void EachHurtTakesTheSingleKeyOrBassLifeAndEndsTheRun(string scene, Type manager, string hurt, int score)
     {
-        KeyLevel();
-        Collide(key, Obj("Sword", "Sword"));
+        MonoBehaviour player = Started(scene, manager, 4);
+        GameObject hurting = Obj(hurt, hurt);
+        // Each manager takes a hurt either as a collision or as a trigger and ignores the other.
+        Collide(player, hurting);
+        Enter(player, hurting);
         Run(0.1f);
-        Assert.Equal((0, -50), (LivesManagerBass.lives, ScoreManager.score));
-        Assert.True(PlayerManagerForKey.dead && Shown(key, "mySecondCanvas"));
-        Collide(key, Obj("coin"));
+        Assert.Equal((0, score), (LivesManagerBass.lives, ScoreManager.score));
+        Assert.True((bool)manager.GetField("dead").GetValue(null) && Shown(player, "mySecondCanvas"));
+        Collide(player, Obj("coin"));
+        Run(1);
         Assert.Equal(0, CompletedScore.Acumm);
+        Assert.False(Shown(player, "nextCanvas"));
     }
 
     [Theory]

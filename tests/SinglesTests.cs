@@ -128,6 +128,29 @@ public class SinglesTests : World
         Assert.Equal(1, Count("V(Clone)"));
     }
 
+    [Theory]
+    [InlineData(typeof(KickTrigger), "BassDrum", "BassDrum")]
+    [InlineData(typeof(KickTriggerForSingles), "BD1", "BD2")]
+    [InlineData(typeof(SnareTrigger), "Snare", "Snare")]
+    [InlineData(typeof(SnareTriggerForSingles), "BD1", "BD2")]
+    [InlineData(typeof(HiHatTrigger), "HiHat", "OpenHH")]
+    [InlineData(typeof(HiHatTriggerDrums), "OpenHH", "HiHat")]
+    [InlineData(typeof(HiHatTriggerForSingles), "HH1", "OpenHH1")]
+    public void TwoPendingHitsEachScoreWithTheirOwnDelayAndPlace(Type hitTrigger, string farTag, string nearTag)
+    {
+        GameObject player = Obj("Player", "Player");
+        Sources(player, 2);
+        trigger = Trigger(hitTrigger, player.transform);
+        Hud(10);
+        Frame();
+        Enter(trigger, Obj("Note", farTag, 3));
+        Enter(trigger, Obj("Note", nearTag, -3));
+        Run(2);
+        Assert.Equal(25, CompletedScore.Acumm + ScoreManager.score);
+        Assert.True(GameObject.Find("V(Clone)").transform.position.x > 0);
+        Assert.True(GameObject.Find("plusTen(Clone)").transform.position.x < 0);
+    }
+
     [Fact]
     public void AGroupTagClearsAllItsNotesAndCountsOnce()
     {

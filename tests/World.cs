@@ -97,6 +97,18 @@ public abstract class World
         return manager;
     }
 
+    /// <summary>A level's player with the penta instruments, the HUD and the bass lives, started.</summary>
+    protected static MonoBehaviour Started(string scene, Type manager, int sources)
+    {
+        Load(scene);
+        MonoBehaviour player = Player(manager, sources);
+        Instruments();
+        Hud(10);
+        Hud<LivesManagerBass>("BassLives");
+        Frame();
+        return player;
+    }
+
     /// <summary>A hit trigger under the player, with its player and its marks.</summary>
     protected static T Trigger<T>(Component player) where T : MonoBehaviour, new() => (T)Trigger(typeof(T), player);
 

@@ -59,6 +59,8 @@ namespace UnityEngine
         public float z;
         public float w;
 
+        public static Quaternion identity => new Quaternion(0, 0, 0, 1);
+
         public Quaternion(float x, float y, float z, float w)
         {
             this.x = x;
