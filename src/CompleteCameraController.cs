@@ -23,7 +23,7 @@ public class CompleteCameraController : MonoBehaviour
         FOV = 20f;
     }
 
-    float fixxx;
+    float cameraX;
 
     private void LateUpdate()
     {
@@ -32,10 +32,10 @@ public class CompleteCameraController : MonoBehaviour
         if (MoveToBassSceneL1.bass)
         {
             //force x for smoother transition
-            fixxx = trans.position.x;
+            cameraX = trans.position.x;
             transform.position = player.transform.position + offset;
             transform.rotation = fix;
-            trans.position = new Vector3(fixxx, transform.position.y, transform.position.z);
+            trans.position = new Vector3(cameraX, transform.position.y, transform.position.z);
         }
         else
         {

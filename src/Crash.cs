@@ -13,11 +13,11 @@ public class Crash : MonoBehaviour
     {
         // Kept across scene loads, so its sounds can carry on after a scene change.
         DontDestroyOnLoad(gameObject);
-        AudioSource[] _authors = GetComponents<AudioSource>();
+        AudioSource[] audios = GetComponents<AudioSource>();
         // The order of the AudioSource components sets which sound is the crash and which is the
         // snare.
-        crash = _authors[0];
-        snare = _authors[1];
+        crash = audios[0];
+        snare = audios[1];
 
     }
 

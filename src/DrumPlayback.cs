@@ -16,10 +16,10 @@ public class DrumPlayback : MonoBehaviour
     // Start is called before the first frame update
     void Start()
     {
-        AudioSource[] _authors = GetComponents<AudioSource>();
-        drumPlayback = _authors[0];
+        AudioSource[] audios = GetComponents<AudioSource>();
+        drumPlayback = audios[0];
         // Needs at least two AudioSources; the first is the full track, the second the cut one.
-        drumPlaybackCut = _authors[1];
+        drumPlaybackCut = audios[1];
         anim = GetComponentInParent<Animator>();
     }
 

@@ -34,9 +34,9 @@ public class HiHatTrigger : MonoBehaviour
     {
         // Needs at least two AudioSources in the parents; the first is the closed hi-hat, the
         // second the open one.
-        AudioSource[] _authors = GetComponentsInParent<AudioSource>();
-        HH = _authors[0];
-        OpenHH = _authors[1];
+        AudioSource[] audios = GetComponentsInParent<AudioSource>();
+        HH = audios[0];
+        OpenHH = audios[1];
         // Clears the shared flag so a new scene does not start with it left on.
         KickTrigger.vSuc = false;
         offsetToCollider = 0.132f;

@@ -41,9 +41,9 @@ public class HiHatTriggerForSingles : MonoBehaviour
 
     void Start()
     {
-        AudioSource[] _authors = GetComponentsInParent<AudioSource>();
-        HH = _authors[0];
-        OpenHH = _authors[1];
+        AudioSource[] audios = GetComponentsInParent<AudioSource>();
+        HH = audios[0];
+        OpenHH = audios[1];
         KickTrigger.vSuc = false;
         offsetToCollider = 0.132f;
         BDcounter = 0;

@@ -138,9 +138,9 @@ public class PlayerManagerFast : MonoBehaviour
             anim.SetInteger("State", 7);
             nextCanvas.SetActive(true);
             win = true;
-            int myInt = SceneManager.GetActiveScene().buildIndex + 1;
-            Debug.Log(myInt);
-            string myString = myInt.ToString();
+            int unlockLevel = SceneManager.GetActiveScene().buildIndex + 1;
+            Debug.Log(unlockLevel);
+            string myString = unlockLevel.ToString();
             PlayerPrefs.SetInt(myString, 1);
         }
         state = anim.GetInteger("State");
@@ -440,8 +440,8 @@ public class PlayerManagerFast : MonoBehaviour
                 xPos.x += 0.8f;
             }
             
-            GameObject x = Instantiate(X, xPos, X.transform.rotation);
-            x.GetComponent<Animator>().SetTrigger("XVFadeOut");
+            GameObject newX = Instantiate(X, xPos, X.transform.rotation);
+            newX.GetComponent<Animator>().SetTrigger("XVFadeOut");
             // The drum is destroyed so the same miss cannot cost another life.
             Destroy(tempBD);
             fail = true;
@@ -465,9 +465,9 @@ public class PlayerManagerFast : MonoBehaviour
         nextCanvas.SetActive(true);
         speed = 0;
         win = true;
-        int myInt = SceneManager.GetActiveScene().buildIndex + 1;
-        Debug.Log(myInt);
-        string myString = myInt.ToString();
+        int unlockLevel = SceneManager.GetActiveScene().buildIndex + 1;
+        Debug.Log(unlockLevel);
+        string myString = unlockLevel.ToString();
         PlayerPrefs.SetInt(myString, 1);
         if(exit == false)
         {

@@ -60,11 +60,11 @@ public class PlayerManagerForBass : MonoBehaviour {
     vert = colliders[1];
     // At least four AudioSources are expected, in this order: hurt sound, drums track, bass track,
     // score tick.
-    AudioSource[] allAC = GetComponents<AudioSource>();
-    die = allAC[0];
-    Drums = allAC[1];
-    Bass = allAC[2];
-    soundScore = allAC[3];
+    AudioSource[] audios = GetComponents<AudioSource>();
+    die = audios[0];
+    Drums = audios[1];
+    Bass = audios[2];
+    soundScore = audios[3];
     soundScore.volume = 0.3f;
   }
 
@@ -360,8 +360,8 @@ public class PlayerManagerForBass : MonoBehaviour {
             else {
             xPos.y += 1.2f;
             }
-            GameObject tempX = Instantiate(X, xPos, X.transform.rotation);
-            tempX.GetComponent<Animator>().SetTrigger("XVFadeOut");
+            GameObject newX = Instantiate(X, xPos, X.transform.rotation);
+            newX.GetComponent<Animator>().SetTrigger("XVFadeOut");
             Destroy(tempBD);
             // fail stays true for 0.15 s so other scripts polling it can catch the miss across a
             // few frames.
@@ -386,9 +386,9 @@ public class PlayerManagerForBass : MonoBehaviour {
             win = true;
         // Unlocking uses the next scene's build index as the PlayerPrefs key. From build index 3,
         // for example, key "4" is set to 1.
-        int sceneIndex = SceneManager.GetActiveScene().buildIndex+1;
-        Debug.Log(sceneIndex);        
-        string myString = sceneIndex.ToString();        
+        int unlockLevel = SceneManager.GetActiveScene().buildIndex+1;
+        Debug.Log(unlockLevel);        
+        string myString = unlockLevel.ToString();        
         PlayerPrefs.SetInt(myString, 1);   
         if (!exit)
         {

@@ -67,12 +67,12 @@ public class PlayerManagerForDrums : MonoBehaviour {
         vert = colliders[1];
         // Five AudioSources are expected, in order: hurt, drums, bass, score tick, cheer. Drums and
         // Bass are static, so other scripts reach the current level's tracks through this class.
-        AudioSource[] allAC = GetComponents<AudioSource>();
-        die = allAC[0];
-        Drums = allAC[1];
-        Bass = allAC[2];
-        soundScore = allAC[3];
-        cheer = allAC[4];
+        AudioSource[] audios = GetComponents<AudioSource>();
+        die = audios[0];
+        Drums = audios[1];
+        Bass = audios[2];
+        soundScore = audios[3];
+        cheer = audios[4];
         soundScore.volume = 0.3f;
     }
 
@@ -206,9 +206,9 @@ public class PlayerManagerForDrums : MonoBehaviour {
             nextCanvas.SetActive (true);
             speed = 0f;
             win = true;
-            int sceneIndex = SceneManager.GetActiveScene().buildIndex + 1;
-            Debug.Log(sceneIndex);
-            string myString = sceneIndex.ToString();
+            int unlockLevel = SceneManager.GetActiveScene().buildIndex + 1;
+            Debug.Log(unlockLevel);
+            string myString = unlockLevel.ToString();
             PlayerPrefs.SetInt(myString, 1);
             cheer.Play();
 
@@ -388,8 +388,8 @@ public class PlayerManagerForDrums : MonoBehaviour {
             xPos.y += 1.2f;
             }
             //INSTANTIATES AND FADES OUT THE X
-            GameObject tempX = Instantiate(X, xPos, X.transform.rotation);
-            tempX.GetComponent<Animator>().SetTrigger("XVFadeOut");
+            GameObject newX = Instantiate(X, xPos, X.transform.rotation);
+            newX.GetComponent<Animator>().SetTrigger("XVFadeOut");
             Destroy(tempBD);
             fail = true;
             Invoke("ResetFail", 0.15f);
@@ -427,9 +427,9 @@ public class PlayerManagerForDrums : MonoBehaviour {
         win = true;
         // The next scene's build index is used as the unlock key, for example build index 2 sets
         // key "3" to 1.
-        int sceneIndex = SceneManager.GetActiveScene().buildIndex + 1;
-        Debug.Log(sceneIndex);
-        string myString = sceneIndex.ToString();
+        int unlockLevel = SceneManager.GetActiveScene().buildIndex + 1;
+        Debug.Log(unlockLevel);
+        string myString = unlockLevel.ToString();
         PlayerPrefs.SetInt(myString, 1);
         if (!exit)
         {

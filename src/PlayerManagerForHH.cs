@@ -104,15 +104,15 @@ public class PlayerManagerForHH : MonoBehaviour {
 		state = 0;
 		// Relies on component order: the first BoxCollider is the horizontal box and the second
 		// the vertical; fewer than two throws here.
-		BoxCollider[] boxes = GetComponents<BoxCollider>();
-		hori = boxes [0];
-		vert = boxes [1];
+		BoxCollider[] colliders = GetComponents<BoxCollider>();
+		hori = colliders [0];
+		vert = colliders [1];
 		// Needs at least four AudioSources in this order: die, drums, bass, score tick.
-		AudioSource[] Sounds = GetComponents<AudioSource>();
-		die = Sounds [0];
-		Drums = Sounds [1];
-		Bass = Sounds [2];
-		soundScore = Sounds [3];
+		AudioSource[] audios = GetComponents<AudioSource>();
+		die = audios [0];
+		Drums = audios [1];
+		Bass = audios [2];
+		soundScore = audios [3];
 		soundScore.volume = 0.3f;
 	}
 	
@@ -362,8 +362,8 @@ public class PlayerManagerForHH : MonoBehaviour {
 			} else {
 				xPos.y = xPos.y + 1.2f;
 			}
-			GameObject tempPicture = Instantiate (X, xPos, X.transform.rotation);
-			tempPicture.GetComponent<Animator> ().SetTrigger ("XVFadeOut");
+			GameObject newX = Instantiate (X, xPos, X.transform.rotation);
+			newX.GetComponent<Animator> ().SetTrigger ("XVFadeOut");
 			// Destroying the note keeps it from being judged a second time.
 			Destroy (tempBD);
 			fail = true;

@@ -98,14 +98,14 @@ public class PlayerManagerForKey : MonoBehaviour {
 		anim = GetComponent<Animator>();
 		rb = GetComponent<Rigidbody>();
 		state = 0;
-		BoxCollider[] boxes = GetComponents<BoxCollider>();
-		hori = boxes [0];
-		vert = boxes [1];
-		AudioSource[] Sounds = GetComponents<AudioSource>();
-		die = Sounds [0];
-		Drums = Sounds [1];
-		Bass = Sounds [2];
-		soundScore = Sounds [3];
+		BoxCollider[] colliders = GetComponents<BoxCollider>();
+		hori = colliders [0];
+		vert = colliders [1];
+		AudioSource[] audios = GetComponents<AudioSource>();
+		die = audios [0];
+		Drums = audios [1];
+		Bass = audios [2];
+		soundScore = audios [3];
 		soundScore.volume = 0.3f;
 	}
 	
@@ -325,8 +325,8 @@ public class PlayerManagerForKey : MonoBehaviour {
 			} else {
 				xPos.y = xPos.y + 1.2f;
 			}
-			GameObject tempPicture = Instantiate (X, xPos, X.transform.rotation);
-			tempPicture.GetComponent<Animator> ().SetTrigger ("XVFadeOut");
+			GameObject newX = Instantiate (X, xPos, X.transform.rotation);
+			newX.GetComponent<Animator> ().SetTrigger ("XVFadeOut");
 			Destroy (tempBD);
 			fail = true;
 			Invoke ("ResetFail", 0.15f);

@@ -66,17 +66,17 @@ public class PlayerManagerForKeyL4 : MonoBehaviour
         state=0;
         // Relies on component order: the first BoxCollider is the horizontal box, the second the
         // vertical one.
-        BoxCollider[] newVar = GetComponents<BoxCollider>();
-        hori=newVar[0];
-        vert=newVar[1];
+        BoxCollider[] colliders = GetComponents<BoxCollider>();
+        hori=colliders[0];
+        vert=colliders[1];
 
         // Relies on component order: die, drums, bass, score sound. Drums and Bass are static, so
         // another script can reach them.
-        AudioSource[] newVar22 = GetComponents<AudioSource>();
-        die=newVar22[0];
-        Drums=newVar22[1];
-        Bass=newVar22[2];
-        soundScore=newVar22[3];
+        AudioSource[] audios = GetComponents<AudioSource>();
+        die=audios[0];
+        Drums=audios[1];
+        Bass=audios[2];
+        soundScore=audios[3];
         soundScore.volume=.3f;
     }
     
@@ -379,9 +379,9 @@ public class PlayerManagerForKeyL4 : MonoBehaviour
         speed=0;
         win=true;
         // Unlock key is the next build index as a string; for example index 4 stores "5" = 1.
-        int aux=SceneManager.GetActiveScene().buildIndex + 1;
-        Debug.Log(aux);
-        string myString=aux.ToString();
+        int unlockLevel=SceneManager.GetActiveScene().buildIndex + 1;
+        Debug.Log(unlockLevel);
+        string myString=unlockLevel.ToString();
         PlayerPrefs.SetInt(myString,1);
         if(!exit)
         {

@@ -64,15 +64,15 @@ public class PlayerManagerForKick : MonoBehaviour
         anim=GetComponent<Animator>();
         rb=GetComponent<Rigidbody>();
         state=0;
-        BoxCollider[] newVar = GetComponents<BoxCollider>();
-        hori=newVar[0];
-        vert=newVar[1];
+        BoxCollider[] colliders = GetComponents<BoxCollider>();
+        hori=colliders[0];
+        vert=colliders[1];
 
-        AudioSource[] newVar221 = GetComponents<AudioSource>();
-        die=newVar221[0];
-        Drums=newVar221[1];
-        Bass=newVar221[2];
-        soundScore=newVar221[3];
+        AudioSource[] audios = GetComponents<AudioSource>();
+        die=audios[0];
+        Drums=audios[1];
+        Bass=audios[2];
+        soundScore=audios[3];
         soundScore.volume=.3f;
     }
     
@@ -305,9 +305,9 @@ public class PlayerManagerForKick : MonoBehaviour
         nextCanvas.SetActive(true);
         speed=0;
         win=true;
-        int aux=SceneManager.GetActiveScene().buildIndex + 1;
-        Debug.Log(aux);
-        string myString=aux.ToString();
+        int unlockLevel=SceneManager.GetActiveScene().buildIndex + 1;
+        Debug.Log(unlockLevel);
+        string myString=unlockLevel.ToString();
         PlayerPrefs.SetInt(myString,1);
         if(!exit)
         {

@@ -509,8 +509,8 @@ public class PlayerManagerForSnare : MonoBehaviour {
                 xPos.y += 2.4f;
                 xPos.x += 0.8f;
             }
-            GameObject x = Instantiate(X, xPos, X.transform.rotation);
-            x.GetComponent<Animator>().SetTrigger("XVFadeOut");
+            GameObject newX = Instantiate(X, xPos, X.transform.rotation);
+            newX.GetComponent<Animator>().SetTrigger("XVFadeOut");
             Destroy(tempBD);
             fail = true;
             // fail stays true for 0.15 s, a window in which hit triggers that check it ignore a
@@ -543,9 +543,9 @@ public class PlayerManagerForSnare : MonoBehaviour {
         win = true;
         // Unlocks the next level by storing 1 under the next build index as the key, for example
         // "4" when leaving scene 3.
-        int x = SceneManager.GetActiveScene().buildIndex + 1;
-        Debug.Log(x);
-        string myString = x.ToString();
+        int unlockLevel = SceneManager.GetActiveScene().buildIndex + 1;
+        Debug.Log(unlockLevel);
+        string myString = unlockLevel.ToString();
         PlayerPrefs.SetInt(myString, 1);
 
         if (!exit)
