@@ -109,7 +109,7 @@ public class HiHatTriggerForSingles : MonoBehaviour
                 {
                     vCompPos = selectedBD.transform.position;
                     vCompPos.y += 0.8f;
-                    GameObject VDoneClone = Instantiate(VDone, vCompPos, VDone.transform.rotation);
+                    Instantiate(VDone, vCompPos, VDone.transform.rotation);
                     Destroy(selectedBD);
                 }
                 
@@ -160,7 +160,7 @@ public class HiHatTriggerForSingles : MonoBehaviour
                     vCompPos = selectedBD.transform.position;
                     vCompPos.y += 0.8f;
                     // The open-hi-hat done mark takes VDone's rotation.
-                    GameObject VDoneClone = Instantiate(VDoneOpenHH, vCompPos, VDone.transform.rotation);
+                    Instantiate(VDoneOpenHH, vCompPos, VDone.transform.rotation);
                     Destroy(selectedBD);
                 }
 

@@ -102,7 +102,7 @@ public class KickTrigger : MonoBehaviour
             BD1 = GameObject.FindGameObjectsWithTag("BD1");
             foreach (GameObject selectedBD in BD1)
             {
-                GameObject VDoneClone = Instantiate(VDone, selectedBD.transform.position, VDone.transform.rotation);
+                Instantiate(VDone, selectedBD.transform.position, VDone.transform.rotation);
                 Destroy(selectedBD);
             }
         }

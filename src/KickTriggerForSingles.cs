@@ -93,7 +93,7 @@ public class KickTriggerForSingles : MonoBehaviour
                 {
                     vCompPos = sameTagBD.transform.position;
                     vCompPos.y += 0.8f;
-                    GameObject VDoneClone = Instantiate(VDone, vCompPos, VDone.transform.rotation);
+                    Instantiate(VDone, vCompPos, VDone.transform.rotation);
                     Destroy(sameTagBD);
                 }
 

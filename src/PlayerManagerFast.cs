@@ -140,8 +140,7 @@ public class PlayerManagerFast : MonoBehaviour
             win = true;
             int unlockLevel = SceneManager.GetActiveScene().buildIndex + 1;
             Debug.Log(unlockLevel);
-            string myString = unlockLevel.ToString();
-            PlayerPrefs.SetInt(myString, 1);
+            PlayerPrefs.SetInt(unlockLevel.ToString(), 1);
         }
         state = anim.GetInteger("State");
         // The scripted slide also stops once the completion loop is done, so the player stays put
@@ -467,8 +466,7 @@ public class PlayerManagerFast : MonoBehaviour
         win = true;
         int unlockLevel = SceneManager.GetActiveScene().buildIndex + 1;
         Debug.Log(unlockLevel);
-        string myString = unlockLevel.ToString();
-        PlayerPrefs.SetInt(myString, 1);
+        PlayerPrefs.SetInt(unlockLevel.ToString(), 1);
         if(exit == false)
         {
             yield return new WaitForSeconds(0.5f);

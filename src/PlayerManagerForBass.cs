@@ -388,8 +388,7 @@ public class PlayerManagerForBass : MonoBehaviour {
         // for example, key "4" is set to 1.
         int unlockLevel = SceneManager.GetActiveScene().buildIndex+1;
         Debug.Log(unlockLevel);        
-        string myString = unlockLevel.ToString();        
-        PlayerPrefs.SetInt(myString, 1);   
+        PlayerPrefs.SetInt(unlockLevel.ToString(), 1);   
         if (!exit)
         {
             yield return new WaitForSeconds(0.5f);

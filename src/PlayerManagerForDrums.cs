@@ -208,8 +208,7 @@ public class PlayerManagerForDrums : MonoBehaviour {
             win = true;
             int unlockLevel = SceneManager.GetActiveScene().buildIndex + 1;
             Debug.Log(unlockLevel);
-            string myString = unlockLevel.ToString();
-            PlayerPrefs.SetInt(myString, 1);
+            PlayerPrefs.SetInt(unlockLevel.ToString(), 1);
             cheer.Play();
 
         }
@@ -429,8 +428,7 @@ public class PlayerManagerForDrums : MonoBehaviour {
         // key "3" to 1.
         int unlockLevel = SceneManager.GetActiveScene().buildIndex + 1;
         Debug.Log(unlockLevel);
-        string myString = unlockLevel.ToString();
-        PlayerPrefs.SetInt(myString, 1);
+        PlayerPrefs.SetInt(unlockLevel.ToString(), 1);
         if (!exit)
         {
             yield return new WaitForSeconds(0.5f);

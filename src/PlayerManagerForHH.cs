@@ -394,8 +394,7 @@ public class PlayerManagerForHH : MonoBehaviour {
 		win = true;
 		int unlockLevel = SceneManager.GetActiveScene (). buildIndex + 1;
 		Debug.Log(unlockLevel);
-		string myString = unlockLevel.ToString ();
-		PlayerPrefs.SetInt (myString, 1);
+		PlayerPrefs.SetInt (unlockLevel.ToString (), 1);
 		if (!exit) {
 			yield return new WaitForSeconds (0.5f);
 			i = 0;

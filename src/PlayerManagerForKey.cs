@@ -348,8 +348,7 @@ public class PlayerManagerForKey : MonoBehaviour {
 		win = true;
 		int unlockLevel = SceneManager.GetActiveScene (). buildIndex + 1;
 		Debug.Log(unlockLevel);
-		string myString = unlockLevel.ToString ();
-		PlayerPrefs.SetInt (myString, 1);
+		PlayerPrefs.SetInt (unlockLevel.ToString (), 1);
 		if (!exit) {
 			exit = true;
 			yield return new WaitForSeconds (0.5f);

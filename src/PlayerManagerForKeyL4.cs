@@ -352,7 +352,7 @@ public class PlayerManagerForKeyL4 : MonoBehaviour
                 xPos.y+=.8f;
             else
                 xPos.y+=1.2f;
-            GameObject newX=Instantiate(X,xPos,X.transform.rotation) as GameObject;
+            GameObject newX=Instantiate(X,xPos,X.transform.rotation);
             newX.GetComponent<Animator>().SetTrigger("XVFadeOut");
             // Destroying the beat stops it from being counted again.
             Destroy(tempBD);
@@ -381,8 +381,7 @@ public class PlayerManagerForKeyL4 : MonoBehaviour
         // Unlock key is the next build index as a string; for example index 4 stores "5" = 1.
         int unlockLevel=SceneManager.GetActiveScene().buildIndex + 1;
         Debug.Log(unlockLevel);
-        string myString=unlockLevel.ToString();
-        PlayerPrefs.SetInt(myString,1);
+        PlayerPrefs.SetInt(unlockLevel.ToString(),1);
         if(!exit)
         {
             exit=true;

@@ -273,7 +273,7 @@ public class PlayerManagerForKick : MonoBehaviour
             }
             else
                 xPos.y+=1.2f;
-            GameObject newX=Instantiate(X,xPos,X.transform.rotation) as GameObject;
+            GameObject newX=Instantiate(X,xPos,X.transform.rotation);
             newX.GetComponent<Animator>().SetTrigger("XVFadeOut");
             Destroy(tempBD);
             fail=true;
@@ -307,8 +307,7 @@ public class PlayerManagerForKick : MonoBehaviour
         win=true;
         int unlockLevel=SceneManager.GetActiveScene().buildIndex + 1;
         Debug.Log(unlockLevel);
-        string myString=unlockLevel.ToString();
-        PlayerPrefs.SetInt(myString,1);
+        PlayerPrefs.SetInt(unlockLevel.ToString(),1);
         if(!exit)
         {
             yield return new WaitForSeconds(.5f);

@@ -545,8 +545,7 @@ public class PlayerManagerForSnare : MonoBehaviour {
         // "4" when leaving scene 3.
         int unlockLevel = SceneManager.GetActiveScene().buildIndex + 1;
         Debug.Log(unlockLevel);
-        string myString = unlockLevel.ToString();
-        PlayerPrefs.SetInt(myString, 1);
+        PlayerPrefs.SetInt(unlockLevel.ToString(), 1);
 
         if (!exit)
         {
