@@ -6,7 +6,7 @@ using UnityEngine.SceneManagement;
 using UnityEngine.Advertisements;
 
 /// <summary>
-/// Controller for the kick-drum scene variant; Drums and Bass are static so other scripts can reach
+/// Controller for the key scenes; Drums and Bass are static so other scripts can reach
 /// this scene's music.
 /// </summary>
 public class PlayerManagerForKey : MonoBehaviour {

@@ -34,8 +34,7 @@ public class SnareTriggerForSingles : MonoBehaviour {
     private void OnTriggerEnter(Collider other)
     {
         BDtag = other.gameObject.tag;
-        // Non-short-circuit | is used, so every tag is compared; the result is the same as ||.
-        if (other.gameObject.tag == "BD1" | other.gameObject.tag == "BD2" | other.gameObject.tag == "BD3" | other.gameObject.tag == "BD4" | other.gameObject.tag == "BD5" | other.gameObject.tag == "BD6" | other.gameObject.tag == "BD7")
+        if (other.gameObject.tag == "BD1" || other.gameObject.tag == "BD2" || other.gameObject.tag == "BD3" || other.gameObject.tag == "BD4" || other.gameObject.tag == "BD5" || other.gameObject.tag == "BD6" || other.gameObject.tag == "BD7")
         {
 
             GameObject hitBD = other.gameObject;
